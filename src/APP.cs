@@ -1,7 +1,6 @@
 using NAudio.Wave;
-using Aliyun.OSS;
 using Newtonsoft.Json.Linq;
-using 培音.Utils;
+using ralrinia.Utils;
 using System;
 using System.Dynamic;
 using System.Media;

@@ -1,8 +1,7 @@
-using Aliyun.OSS;
 using Newtonsoft.Json;
-using 培音.Api;
-using 培音.Models;
-using 培音.Utils;
+using ralrinia.Api;
+using ralrinia.Models;
+using ralrinia.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,13 +7,10 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Aliyun.OSS.Model;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
-using WPFDevelopers.Controls;
 using ralrinia.Api;
 using ralrinia.Models;
-using ralrinia.PageComponent;
 using ralrinia.Utils;
 
 namespace ralrinia.UserComponent {

@@ -1,7 +1,7 @@
-using 培音.Api;
+using ralrinia.Api;
 using ralrinia.Common;
-using 培音.Models;
-using 培音.Utils;
+using ralrinia.Models;
+using ralrinia.Utils;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.ObjectModel;
@@ -447,7 +447,7 @@ namespace ralrinia.UserComponent
         //刷新支付二维码
         private void ClickRefresh(object sender, MouseButtonEventArgs e)
         {
-            if (UserInfo.GetSettingString("userId").Length == 0)
+            if (UserInfo.GetSettingString("userid").Length == 0)
             {
                 _mainWindow.ShowLoginPopup(null, null);
                 LoadUserInfo();
