@@ -1,0 +1,25 @@
+namespace ralrinia.Models
+{
+    /// <summary>
+    /// 消费记录
+    /// </summary>
+    public class RecordsOfConsumptionModle
+    {
+        public RecordsOfConsumptionModle(string description, string time, string userid, string fee, string tradeno, string type)
+        {
+            this.description = description;
+            this.time = time;
+            this.userid = userid;
+            this.fee = fee;
+            this.tradeno = tradeno;
+            this.type = type;
+        }
+
+        public string description { get; set; }
+        public string time { get; set; }
+        public string userid { get; set; }
+        public string fee { get; set; }
+        public string tradeno { get; set; }
+        public string type { get; set; }
+    }
+}
