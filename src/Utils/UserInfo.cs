@@ -10,7 +10,7 @@ namespace ralrinia.Utils
     /// </summary>
     public class UserInfo
     {
-        public static readonly string SettingsPath = Path.Combine(AppContext.BaseDirectory, "settings.json");
+        private static readonly string SettingsPath = Path.Combine(AppContext.BaseDirectory, "settings.json");
 
         private static Dictionary<string, string> settings;
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using ralrinia.Utils;
 using Xunit;
@@ -14,7 +15,7 @@ namespace ralrinia.Tests
             UserInfo.UpdateSettingString("telephone", "13800138000");
 
             Assert.Equal("13800138000", UserInfo.GetSettingString("telephone"));
-            Assert.Contains("\"telephone\": \"13800138000\"", File.ReadAllText(UserInfo.SettingsPath));
+            Assert.Contains("\"telephone\": \"13800138000\"", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json")));
         }
     }
 }
