@@ -113,73 +113,81 @@ namespace ralrinia.Common
         /// </summary>
         private async void initAnchoDatas()
         {
-            var dubbingAnchorModels = new System.Collections.ObjectModel.Collection<DubbingAnchorModel>();
-            // Every field read below must be present in each anchor and sample; a missing key
-            // gives a null token, ToString throws, and the whole load stops.
-            var data = await RequestApi.getAnchorDatas(null);
-            foreach (JObject item in (JArray)data["anchors"])
+            // A failed request or an unexpected reply stops the load here and leaves the loading
+            // placeholders in place, instead of escaping this async void method and ending the program.
+            try
             {
-                var anchor = item["anchor"];
-                var sample = item["sample"];
-                var dubbingModel = new DubbingAnchorModel(anchor["id"].ToString(), anchor["name"].ToString(), anchor["vaild"].ToString(), anchor["url"].ToString(),
-                    anchor["desc"].ToString(),anchor["country"].ToString(),anchor["price"].ToString(),anchor["gender"].ToString(),"",
-                    anchor["lg"].ToString(),anchor["character"].ToString(),anchor["icon"].ToString(), anchor["tag"].ToString(),anchor["issvip"].ToString(),null,false,"0","0");
-                // This copy has an empty type and no samples, and it is the one that gets saved
-                // and searched.
-                AnchorDatas.Add(dubbingModel);
-                // A type list like "1,10,12" produces three copies below, one per category, each
-                // carrying its own type string.
-                var types = anchor["type"].ToString().Split(',');
-                foreach (var type in types)
+                var dubbingAnchorModels = new System.Collections.ObjectModel.Collection<DubbingAnchorModel>();
+                // Every field read below must be present in each anchor and sample; a missing key
+                // gives a null token, ToString throws, and the whole load stops.
+                var data = await RequestApi.getAnchorDatas(null);
+                foreach (JObject item in (JArray)data["anchors"])
                 {
-                    // Only the copy for category "9" gets samples; every other copy keeps null, so
-                    // anything bound to samples must accept null.
-                    ObservableCollection<DubbingAnchorSampleModel> anchorSampleModels = null;
-                    if ("9" == type)
+                    var anchor = item["anchor"];
+                    var sample = item["sample"];
+                    var dubbingModel = new DubbingAnchorModel(anchor["id"].ToString(), anchor["name"].ToString(), anchor["vaild"].ToString(), anchor["url"].ToString(),
+                        anchor["desc"].ToString(),anchor["country"].ToString(),anchor["price"].ToString(),anchor["gender"].ToString(),"",
+                        anchor["lg"].ToString(),anchor["character"].ToString(),anchor["icon"].ToString(), anchor["tag"].ToString(),anchor["issvip"].ToString(),null,false,"0","0");
+                    // This copy has an empty type and no samples, and it is the one that gets saved
+                    // and searched.
+                    AnchorDatas.Add(dubbingModel);
+                    // A type list like "1,10,12" produces three copies below, one per category, each
+                    // carrying its own type string.
+                    var types = anchor["type"].ToString().Split(',');
+                    foreach (var type in types)
                     {
-                        anchorSampleModels = new System.Collections.ObjectModel.ObservableCollection<DubbingAnchorSampleModel>();
-                        foreach (var sampleItem in sample)
+                        // Only the copy for category "9" gets samples; every other copy keeps null, so
+                        // anything bound to samples must accept null.
+                        ObservableCollection<DubbingAnchorSampleModel> anchorSampleModels = null;
+                        if ("9" == type)
                         {
-                            // The image path is built from style, so each style value needs a
-                            // matching png under Assets/Images/Mood.
-                            var anchorSampleModel = new DubbingAnchorSampleModel(sampleItem["degree"].ToString(),sampleItem["desc"].ToString(),sampleItem["name"].ToString(),
-                                sampleItem["style"].ToString(),sampleItem["url"].ToString(),anchor["id"].ToString(), anchor["name"].ToString(), anchor["icon"].ToString(), "../Assets/Images/Mood/" + sampleItem["style"].ToString() + ".png");
-                            anchorSampleModels.Add(anchorSampleModel);
+                            anchorSampleModels = new System.Collections.ObjectModel.ObservableCollection<DubbingAnchorSampleModel>();
+                            foreach (var sampleItem in sample)
+                            {
+                                // The image path is built from style, so each style value needs a
+                                // matching png under Assets/Images/Mood.
+                                var anchorSampleModel = new DubbingAnchorSampleModel(sampleItem["degree"].ToString(),sampleItem["desc"].ToString(),sampleItem["name"].ToString(),
+                                    sampleItem["style"].ToString(),sampleItem["url"].ToString(),anchor["id"].ToString(), anchor["name"].ToString(), anchor["icon"].ToString(), "../Assets/Images/Mood/" + sampleItem["style"].ToString() + ".png");
+                                anchorSampleModels.Add(anchorSampleModel);
+                            }
                         }
-                    }
-                    var anchorDataModel = new DubbingAnchorModel(anchor["id"].ToString(), anchor["name"].ToString(), anchor["vaild"].ToString(), anchor["url"].ToString(),
-                     anchor["desc"].ToString(), anchor["country"].ToString(), anchor["price"].ToString(), anchor["gender"].ToString(), type,
-                     anchor["lg"].ToString(), anchor["character"].ToString(), anchor["icon"].ToString(), anchor["tag"].ToString(), anchor["issvip"].ToString(), anchorSampleModels,false,"0","0");
-                    dubbingAnchorModels.Add(anchorDataModel);
+                        var anchorDataModel = new DubbingAnchorModel(anchor["id"].ToString(), anchor["name"].ToString(), anchor["vaild"].ToString(), anchor["url"].ToString(),
+                         anchor["desc"].ToString(), anchor["country"].ToString(), anchor["price"].ToString(), anchor["gender"].ToString(), type,
+                         anchor["lg"].ToString(), anchor["character"].ToString(), anchor["icon"].ToString(), anchor["tag"].ToString(), anchor["issvip"].ToString(), anchorSampleModels,false,"0","0");
+                        dubbingAnchorModels.Add(anchorDataModel);
 
-                }
+                    }
                
-            }
-            // Saved before the category request, so the settings keep the anchor list even if
-            // getAnchorType fails.
-            UserInfo.UpdateSettingString("AnchorDatas", JsonConvert.SerializeObject(AnchorDatas));
-            // GroupBy is deferred and runs again on every FirstOrDefault below;
-            // dubbingAnchorModels no longer changes at this point, so every run gives the same
-            // groups.
-            var groupedData = dubbingAnchorModels.GroupBy(item => item.type);
-            var msg = await RequestApi.getAnchorType(null);
-            // The loading placeholders are cleared only after both requests have returned, so they
-            // stay visible until then.
-            AnchorTpyesDatas.Clear();
-            foreach (JObject item in (JArray)msg["items"])
-            {
-                // Matching is by exact type string: a category with no anchors gets an empty list,
-                // and anchors whose type no category lists appear in no category.
-                var commonlyUsedDubbingAnchors = groupedData.FirstOrDefault(g => g.Key == item["type"].ToString());
-                var remark = "0";
-                // Remark "1" marks category "9", the only one whose anchors carry samples.
-                if (item["type"].ToString() == "9")
-                {
-                    remark = "1";
                 }
-                var anchorTpyeModel = new AnchorTpyeModel(item["id"].ToString(), item["name"].ToString(), item["type"].ToString(), item["tag"].ToString(),
-                    new ObservableCollection<DubbingAnchorModel>(commonlyUsedDubbingAnchors != null ? commonlyUsedDubbingAnchors.ToList() : new List<DubbingAnchorModel>()), remark);
-                AnchorTpyesDatas.Add(anchorTpyeModel);
+                // Saved before the category request, so the settings keep the anchor list even if
+                // getAnchorType fails.
+                UserInfo.UpdateSettingString("AnchorDatas", JsonConvert.SerializeObject(AnchorDatas));
+                // GroupBy is deferred and runs again on every FirstOrDefault below;
+                // dubbingAnchorModels no longer changes at this point, so every run gives the same
+                // groups.
+                var groupedData = dubbingAnchorModels.GroupBy(item => item.type);
+                var msg = await RequestApi.getAnchorType(null);
+                // The loading placeholders are cleared only after both requests have returned, so they
+                // stay visible until then.
+                AnchorTpyesDatas.Clear();
+                foreach (JObject item in (JArray)msg["items"])
+                {
+                    // Matching is by exact type string: a category with no anchors gets an empty list,
+                    // and anchors whose type no category lists appear in no category.
+                    var commonlyUsedDubbingAnchors = groupedData.FirstOrDefault(g => g.Key == item["type"].ToString());
+                    var remark = "0";
+                    // Remark "1" marks category "9", the only one whose anchors carry samples.
+                    if (item["type"].ToString() == "9")
+                    {
+                        remark = "1";
+                    }
+                    var anchorTpyeModel = new AnchorTpyeModel(item["id"].ToString(), item["name"].ToString(), item["type"].ToString(), item["tag"].ToString(),
+                        new ObservableCollection<DubbingAnchorModel>(commonlyUsedDubbingAnchors != null ? commonlyUsedDubbingAnchors.ToList() : new List<DubbingAnchorModel>()), remark);
+                    AnchorTpyesDatas.Add(anchorTpyeModel);
+                }
+            }
+            catch (Exception)
+            {
             }
         }
         /// <summary>

@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
+using ralrinia;
 using ralrinia.Common;
 using ralrinia.Utils;
 using Xunit;
@@ -38,6 +42,57 @@ namespace ralrinia.Tests
             viewModel.SearchAnchorDatasCommand.Execute("");
             Assert.Equal("Collapsed", viewModel.ShowSearchAnchorDatasResult);
             Assert.Equal("Visible", viewModel.ShowAnchorDatasResult);
+        }
+
+        [Fact]
+        public async Task FailedLoadKeepsThePlaceholdersAndThrowsNothingToTheUiThread()
+        {
+            string served = APP.BaseUrl_mainData;
+            var uiThread = new RecordingContext();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            // The server answers 404 with no body under this path, as a failing backend would.
+            APP.BaseUrl_mainData = served + "/missing";
+            SynchronizationContext.SetSynchronizationContext(uiThread);
+            try
+            {
+                var viewModel = new AnchorViewModel();
+                await uiThread.LoadEnded.Task.WaitAsync(TimeSpan.FromSeconds(10));
+                Assert.Empty(uiThread.Thrown);
+                Assert.All(viewModel.AnchorTpyesDatas, t => Assert.Equal("数据加载中...", t.name));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+                APP.BaseUrl_mainData = served;
+            }
+        }
+
+        /// <summary>
+        /// Stands for the UI thread: runs what is posted to it and keeps what that throws, as an
+        /// async void method's exception is posted to the context it started on.
+        /// </summary>
+        private class RecordingContext : SynchronizationContext
+        {
+            public readonly List<Exception> Thrown = new List<Exception>();
+
+            public readonly TaskCompletionSource<bool> LoadEnded = new TaskCompletionSource<bool>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                try
+                {
+                    d(state);
+                }
+                catch (Exception e)
+                {
+                    Thrown.Add(e);
+                }
+            }
+
+            public override void OperationCompleted()
+            {
+                LoadEnded.TrySetResult(true);
+            }
         }
     }
 }
