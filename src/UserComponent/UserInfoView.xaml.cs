@@ -38,8 +38,10 @@ namespace ralrinia.UserComponent {
         private void UserInfoView_Loaded(object sender, RoutedEventArgs e) {
             
             // Loaded fires each time the control enters the visual tree. It sets the remote avatar
-            // and replaces any local one that initUserInfo set earlier.
-            this.userImage.ImageSource = new BitmapImage(new Uri(UserInfo.GetSettingString("userImage").ToString()));
+            // only when there is no local one, which initUserInfo sets.
+            if (UserInfo.GetSettingString("localUserImage").Length == 0) {
+                this.userImage.ImageSource = new BitmapImage(new Uri(UserInfo.GetSettingString("userImage").ToString()));
+            }
 
         }
 
@@ -255,7 +257,7 @@ namespace ralrinia.UserComponent {
             jobject.Add("code", personNumber.Text);
             jobject.Add("email", personEmail.Text);
             jobject.Add("phone", personPhoneNumber.Text);
-            jobject.Add("type", "2");
+            jobject.Add("type", "1");
             jobject.Add("appname", "winp");
 
             if (recordsOfConsumptionList.Count == 0) {
