@@ -94,26 +94,31 @@ namespace ralrinia.UserComponent {
         }
 
         public async void initRecordsOfConsumption() {
-            JObject jobject = await RequestApi.getBills(null);
+            // A failed request or an unexpected reply is kept here, so it does not end the program.
+            try {
+                JObject jobject = await RequestApi.getBills(null);
 
-            List<RecordsOfConsumptionModle> resultList = new List<RecordsOfConsumptionModle>();
-            // Every history entry must carry all six keys read below.
-            foreach (JObject changeItem in jobject["history"]) {
-                RecordsOfConsumptionModle itemModle = new RecordsOfConsumptionModle(changeItem["description"].ToString(),
-                    changeItem["time"].ToString(),
-                    changeItem["userid"].ToString(),
-                    changeItem["fee"].ToString(),
-                    changeItem["tradeno"].ToString(),
-                    changeItem["type"].ToString());
-                resultList.Add(itemModle);
+                List<RecordsOfConsumptionModle> resultList = new List<RecordsOfConsumptionModle>();
+                // Every history entry must carry all six keys read below.
+                foreach (JObject changeItem in jobject["history"]) {
+                    RecordsOfConsumptionModle itemModle = new RecordsOfConsumptionModle(changeItem["description"].ToString(),
+                        changeItem["time"].ToString(),
+                        changeItem["userid"].ToString(),
+                        changeItem["fee"].ToString(),
+                        changeItem["tradeno"].ToString(),
+                        changeItem["type"].ToString());
+                    resultList.Add(itemModle);
+                }
+
+                this.recordsOfConsumption.ItemsSource = resultList;
+
+                // The field is replaced only after every entry has parsed. If the request or a lookup
+                // throws, the previous records stay available for invoicing.
+                recordsOfConsumptionList.Clear();
+                recordsOfConsumptionList = resultList;
             }
-
-            this.recordsOfConsumption.ItemsSource = resultList;
-
-            // The field is replaced only after every entry has parsed. If the request or a lookup
-            // throws, the previous records stay available for invoicing.
-            recordsOfConsumptionList.Clear();
-            recordsOfConsumptionList = resultList;
+            catch (Exception) {
+            }
 
         }
 
@@ -276,12 +281,17 @@ namespace ralrinia.UserComponent {
 
         private async void Invoice(JObject param) {
             
-            JObject m = await RequestApi.SendInvoice(param);
-            // Any info value other than "success" is reported as a failure.
-            if(m["info"].ToString() == "success") {
-                MessageBox.Show("发票创建成功，工作人员会在七个工作日内为您处理，请注意邮箱查收！", "");
+            try {
+                JObject m = await RequestApi.SendInvoice(param);
+                // Any info value other than "success", or a failed request, is reported as a failure.
+                if(m["info"].ToString() == "success") {
+                    MessageBox.Show("发票创建成功，工作人员会在七个工作日内为您处理，请注意邮箱查收！", "");
+                }
+                else {
+                    MessageBox.Show("发票创建失败，请联系客服！", "");
+                }
             }
-            else {
+            catch (Exception) {
                 MessageBox.Show("发票创建失败，请联系客服！", "");
             }
 
@@ -308,19 +318,23 @@ namespace ralrinia.UserComponent {
         /// 刷新会员信息
         /// </summary>
         public async void FlushUserInfo() {
-            JObject jobject = await RequestApi.getPaymentInfo(null);
-            // Status "0" means the refresh succeeded. On any other status the cached settings
-            // stay, but the view and login status are still redrawn from them below.
-            if (jobject["status"].ToString().Equals("0")) {
-                UserInfo.UpdateSettingString("userid", jobject["userid"].ToString());
-                UserInfo.UpdateSettingString("vipendtime", jobject["vipendtime"].ToString());
-                UserInfo.UpdateSettingString("vipStatus", jobject["vipStatus"].ToString());
-                UserInfo.UpdateSettingString("svipendtime", jobject["svipendtime"].ToString());
-                UserInfo.UpdateSettingString("isinsvip", jobject["isinsvip"].ToString());
-                UserInfo.UpdateSettingString("viptextnum", jobject["viptextnum"].ToString());
-                UserInfo.UpdateSettingString("freetextnum", jobject["freetextnum"].ToString());
-                UserInfo.UpdateSettingString("viptextsize", jobject["viptextsize"].ToString());
-            } 
+            try {
+                JObject jobject = await RequestApi.getPaymentInfo(null);
+                // Status "0" means the refresh succeeded. On any other status, or a failed request,
+                // the cached settings stay, but the view and login status are still redrawn from them below.
+                if (jobject["status"].ToString().Equals("0")) {
+                    UserInfo.UpdateSettingString("userid", jobject["userid"].ToString());
+                    UserInfo.UpdateSettingString("vipendtime", jobject["vipendtime"].ToString());
+                    UserInfo.UpdateSettingString("vipStatus", jobject["vipStatus"].ToString());
+                    UserInfo.UpdateSettingString("svipendtime", jobject["svipendtime"].ToString());
+                    UserInfo.UpdateSettingString("isinsvip", jobject["isinsvip"].ToString());
+                    UserInfo.UpdateSettingString("viptextnum", jobject["viptextnum"].ToString());
+                    UserInfo.UpdateSettingString("freetextnum", jobject["freetextnum"].ToString());
+                    UserInfo.UpdateSettingString("viptextsize", jobject["viptextsize"].ToString());
+                } 
+            }
+            catch (Exception) {
+            }
             
             initUserInfo();
             _mainWindow.ChangeLoginStatus();
