@@ -180,9 +180,9 @@ namespace ralrinia.UserComponent
 
         private async void InitCouponInfo()
         {
-            JObject res1 = await RequestApi.getCouponInfo(null);
             try
             {
+                JObject res1 = await RequestApi.getCouponInfo(null);
                 if ("0" == res1["status"].ToString())
                 {
                     DateTime endtime = Convert.ToDateTime(res1["coupo"][0]["endtime"].ToString());
@@ -315,38 +315,45 @@ namespace ralrinia.UserComponent
             }
             else
             {
-                if (paymentWay == "1")
+                try
                 {
-                    param.Add("descinfo", "支付宝支付");
-                    param.Add("subject", "支付宝支付");
-                    JObject res1 = await RequestApi.aliPayQRcode(param);
-                    if (res1["code"].ToString().Equals("10000"))
+                    if (paymentWay == "1")
                     {
-                        string text = res1["qr_code"].ToString();
-                        ToPay(text);
-                        return;
+                        param.Add("descinfo", "支付宝支付");
+                        param.Add("subject", "支付宝支付");
+                        JObject res1 = await RequestApi.aliPayQRcode(param);
+                        if (res1["code"].ToString().Equals("10000"))
+                        {
+                            string text = res1["qr_code"].ToString();
+                            ToPay(text);
+                            return;
+                        }
+                        else
+                        {
+                            MessageBox.Show("获取支付二维码失败", "");
+                            return;
+                        }
                     }
                     else
                     {
-                        MessageBox.Show("获取支付二维码失败", "");
-                        return;
+                        JObject res2 = await RequestApi.getWXPayBarcode(param);
+                        var status = res2["status"].ToString();
+                        if (res2["status"].ToString().Equals("0"))
+                        {
+                            string url = res2["code_url"].ToString();
+                            ToPay(url);
+                            return;
+                        }
+                        else
+                        {
+                            MessageBox.Show("获取支付二维码失败", "");
+                            return;
+                        }
                     }
                 }
-                else
+                catch (Exception)
                 {
-                    JObject res2 = await RequestApi.getWXPayBarcode(param);
-                    var status = res2["status"].ToString();
-                    if (res2["status"].ToString().Equals("0"))
-                    {
-                        string url = res2["code_url"].ToString();
-                        ToPay(url);
-                        return;
-                    }
-                    else
-                    {
-                        MessageBox.Show("获取支付二维码失败", "");
-                        return;
-                    }
+                    MessageBox.Show("获取支付二维码失败", "");
                 }
             }
         }
@@ -428,18 +435,25 @@ namespace ralrinia.UserComponent
         //更新用户信息方法
         private async void OrderFinish()
         {
-            JObject res = await RequestApi.getPaymentInfo(null);
-            if (res["status"].ToString().Equals("0"))
+            // A failed request keeps the cached settings, as another status does.
+            try
             {
-                UserInfo.UpdateSettingString("userid", res["userid"].ToString());
-                UserInfo.UpdateSettingString("vipendtime", res["vipendtime"].ToString());
-                UserInfo.UpdateSettingString("vipStatus", res["vipStatus"].ToString());
-                UserInfo.UpdateSettingString("svipendtime", res["svipendtime"].ToString());
-                UserInfo.UpdateSettingString("isinsvip", res["isinsvip"].ToString());
-                UserInfo.UpdateSettingString("viptextnum", res["viptextnum"].ToString());
-                UserInfo.UpdateSettingString("freetextnum", res["freetextnum"].ToString());
-                UserInfo.UpdateSettingString("viptextsize", res["viptextsize"].ToString());
-                UserInfo.UpdateSettingString("upsvipmonths", res["upsvipmonths"].ToString());
+                JObject res = await RequestApi.getPaymentInfo(null);
+                if (res["status"].ToString().Equals("0"))
+                {
+                    UserInfo.UpdateSettingString("userid", res["userid"].ToString());
+                    UserInfo.UpdateSettingString("vipendtime", res["vipendtime"].ToString());
+                    UserInfo.UpdateSettingString("vipStatus", res["vipStatus"].ToString());
+                    UserInfo.UpdateSettingString("svipendtime", res["svipendtime"].ToString());
+                    UserInfo.UpdateSettingString("isinsvip", res["isinsvip"].ToString());
+                    UserInfo.UpdateSettingString("viptextnum", res["viptextnum"].ToString());
+                    UserInfo.UpdateSettingString("freetextnum", res["freetextnum"].ToString());
+                    UserInfo.UpdateSettingString("viptextsize", res["viptextsize"].ToString());
+                    UserInfo.UpdateSettingString("upsvipmonths", res["upsvipmonths"].ToString());
+                }
+            }
+            catch (Exception)
+            {
             }
             (Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is MainWindow) as MainWindow).ChangeLoginStatus();
         }
