@@ -25,23 +25,18 @@ namespace ralrinia.Views
         {
             InitializeComponent();
 
-            // Sizing follows this control's own size, not the main window's, despite the handler
-            // name.
-            this.SizeChanged += MainWindow_SizeChanged;
+            // Sizing follows this control's own size, not the main window's.
+            this.SizeChanged += DubbingAnchor_SizeChanged;
 
-            AnchorViewModel viewModel = new AnchorViewModel();
-            this.DataContext = viewModel;
+            this.DataContext = new AnchorViewModel();
         }
 
-        private void MainWindow_SizeChanged(object sender, SizeChangedEventArgs e)
+        private void DubbingAnchor_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            double width = this.ActualWidth;
-            double height = this.ActualHeight;
-
             // The root grid takes 70% of the width and 68% of the height, so a 1000 x 800 control
             // gives a 700 x 544 grid.
-            this.dubbingAnchorRoot.Width = width * 0.7;
-            this.dubbingAnchorRoot.Height = height * 0.68;
+            this.dubbingAnchorRoot.Width = this.ActualWidth * 0.7;
+            this.dubbingAnchorRoot.Height = this.ActualHeight * 0.68;
         }
 
         #region 窗体动作
@@ -71,7 +66,7 @@ namespace ralrinia.Views
         /// <summary>
         /// 使用
         /// </summary>
-        private async void NonEmotionalAnchor_Use(object sender, MouseButtonEventArgs e)
+        private void NonEmotionalAnchor_Use(object sender, MouseButtonEventArgs e)
         {
             // This runs from both the card's MouseDown and the Use button's PreviewMouseUp. Send
             // is set before the panel closes, and it becomes null if the DataContext is not a
@@ -88,9 +83,9 @@ namespace ralrinia.Views
         /// </summary>
         private void EmotionalAnchor_Audition(object sender, RoutedEventArgs e)
         {
-            var singleViewModel = (sender as FrameworkElement)?.DataContext as DubbingAnchorSampleModel;
+            var sampleModel = (sender as FrameworkElement)?.DataContext as DubbingAnchorSampleModel;
 
-            NAudioPlayerUtil.Instance.Play(singleViewModel.url, false);
+            NAudioPlayerUtil.Instance.Play(sampleModel.url, false);
         }
 
         /// <summary>
