@@ -117,7 +117,7 @@ namespace ralrinia.Common
             // placeholders in place, instead of escaping this async void method and ending the program.
             try
             {
-                var dubbingAnchorModels = new System.Collections.ObjectModel.Collection<DubbingAnchorModel>();
+                var dubbingAnchorModels = new Collection<DubbingAnchorModel>();
                 // Every field read below must be present in each anchor and sample; a missing key
                 // gives a null token, ToString throws, and the whole load stops.
                 var data = await RequestApi.getAnchorDatas(null);
@@ -141,7 +141,7 @@ namespace ralrinia.Common
                         ObservableCollection<DubbingAnchorSampleModel> anchorSampleModels = null;
                         if ("9" == type)
                         {
-                            anchorSampleModels = new System.Collections.ObjectModel.ObservableCollection<DubbingAnchorSampleModel>();
+                            anchorSampleModels = new ObservableCollection<DubbingAnchorSampleModel>();
                             foreach (var sampleItem in sample)
                             {
                                 // The image path is built from style, so each style value needs a
@@ -174,7 +174,7 @@ namespace ralrinia.Common
                 {
                     // Matching is by exact type string: a category with no anchors gets an empty list,
                     // and anchors whose type no category lists appear in no category.
-                    var commonlyUsedDubbingAnchors = groupedData.FirstOrDefault(g => g.Key == item["type"].ToString());
+                    var anchorsOfType = groupedData.FirstOrDefault(g => g.Key == item["type"].ToString());
                     var remark = "0";
                     // Remark "1" marks category "9", the only one whose anchors carry samples.
                     if (item["type"].ToString() == "9")
@@ -182,7 +182,7 @@ namespace ralrinia.Common
                         remark = "1";
                     }
                     var anchorTpyeModel = new AnchorTpyeModel(item["id"].ToString(), item["name"].ToString(), item["type"].ToString(), item["tag"].ToString(),
-                        new ObservableCollection<DubbingAnchorModel>(commonlyUsedDubbingAnchors != null ? commonlyUsedDubbingAnchors.ToList() : new List<DubbingAnchorModel>()), remark);
+                        new ObservableCollection<DubbingAnchorModel>(anchorsOfType != null ? anchorsOfType.ToList() : new List<DubbingAnchorModel>()), remark);
                     AnchorTpyesDatas.Add(anchorTpyeModel);
                 }
             }
@@ -194,7 +194,7 @@ namespace ralrinia.Common
         /// 搜 索主播
         /// </summary>
         /// <param name="o">The o.</param>
-        private async void SearchAnchor(object o)
+        private void SearchAnchor(object o)
         {
             // Only an exactly empty string restores the full list, and whitespace still searches;
             // a null parameter throws here.
