@@ -70,7 +70,7 @@ namespace ralrinia
         /// Milliseconds since the Unix epoch in UTC, fixed when the type initializes rather than
         /// per request; for example, 1.5 s after the epoch gives "1500".
         /// </summary>
-        public static string TimeStamp = Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds).ToString();
+        public static string TimeStamp = Convert.ToInt64((DateTime.UtcNow - DateTime.UnixEpoch).TotalMilliseconds).ToString();
 
         public static string BaseUrl_data = "http://biz.voicestudio.example";
 

@@ -40,15 +40,13 @@ namespace ralrinia.UserComponent {
             // Loaded fires each time the control enters the visual tree. It sets the remote avatar
             // only when there is no local one, which initUserInfo sets.
             if (UserInfo.GetSettingString("localUserImage").Length == 0) {
-                this.userImage.ImageSource = new BitmapImage(new Uri(UserInfo.GetSettingString("userImage").ToString()));
+                this.userImage.ImageSource = new BitmapImage(new Uri(UserInfo.GetSettingString("userImage")));
             }
 
         }
 
         //初始化用户信息
         public void initUserInfo() {
-
-            String s = UserInfo.GetSettingString("userImage");
 
             //存在本地的头像
             if (UserInfo.GetSettingString("localUserImage") != null && "" != UserInfo.GetSettingString("localUserImage")) {
@@ -77,7 +75,7 @@ namespace ralrinia.UserComponent {
                 // This expects vipendtime to start with a four-digit year. An end year 40 past the
                 // current one gives 40 > 30 and shows as lifetime. Exactly 30 ahead still shows
                 // the date.
-                if (int.Parse(UserInfo.GetSettingString("vipendtime").ToString().Substring(0, 4)) - DateTime.Now.Year > 30) {
+                if (int.Parse(UserInfo.GetSettingString("vipendtime").Substring(0, 4)) - DateTime.Now.Year > 30) {
                     this.vipInfo.Text = "普通会员：终身会员";
                 }
                 else {
@@ -88,7 +86,7 @@ namespace ralrinia.UserComponent {
                 this.vipInfo.Text = "您还不是VIP会员，充值会员享特权";
             }
 
-            this.currentVersion.Text = "1.1.5";
+            this.currentVersion.Text = APP.CurrentVersion;
            
 
         }
