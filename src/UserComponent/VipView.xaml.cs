@@ -57,20 +57,17 @@ namespace ralrinia.UserComponent
 
             this.CharacterPackBtn1.Visibility = Visibility.Collapsed;
             this.CharacterPackBtn2.Visibility = Visibility.Collapsed;
-            Collection<VipInfoModel> list1 = (Collection<VipInfoModel>)this.vipPrice.ItemsSource;
-            Collection<VipInfoModel> list2 = (Collection<VipInfoModel>)this.svipPrice.ItemsSource;
-            Collection<VipInfoModel> list3 = (Collection<VipInfoModel>)this.characterPackPrice.ItemsSource;
-            VipInfoModels = list1;
-            SVipInfoModels = list2;
-            CharacterPackInfoModels = list3;
+            VipInfoModels = (Collection<VipInfoModel>)this.vipPrice.ItemsSource;
+            SVipInfoModels = (Collection<VipInfoModel>)this.svipPrice.ItemsSource;
+            CharacterPackInfoModels = (Collection<VipInfoModel>)this.characterPackPrice.ItemsSource;
             string userid = UserInfo.GetSettingString("userid");
-            if ("0" == UserInfo.GetSettingString("upsvipmonths").ToString() || "" == userid || userid == null)
+            if ("0" == UserInfo.GetSettingString("upsvipmonths") || "" == userid || userid == null)
             {
                 this.upSvipScroll.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
             }
             if (vipView.Visibility == Visibility.Visible)
             {
-                info = list1[selectVipIndex];
+                info = VipInfoModels[selectVipIndex];
             }
             if (svipView.Visibility == Visibility.Visible)
             {
@@ -88,18 +85,18 @@ namespace ralrinia.UserComponent
                     string monthStr = this.upSvip.SelectedItem.ToString();
                     int price = int.Parse(SVipInfoModels.Last().price.Split('.')[0].Split(new char[] { '价' })[1]);
                     int promotionPrice = int.Parse(SVipInfoModels.Last().promotionPrice.Split(new char[] { '.' })[0]);
-                    int month = int.Parse(monthStr.Split(new char[] { '个' })[0].ToString());
+                    int month = int.Parse(monthStr.Split(new char[] { '个' })[0]);
                     info = new VipInfoModel(6, SVipInfoModels.Last().title, SVipInfoModels.Last().productId, (price * month).ToString(), (promotionPrice * month).ToString(), month.ToString(), SVipInfoModels.Last().textsize, SVipInfoModels.Last().productType, false);
                 }
                 else
                 {
-                    info = list2[selectSvipIndex];
+                    info = SVipInfoModels[selectSvipIndex];
                 }
             }
 
             // 加载用户信息
             LoadUserInfo();
-            if ("0" == UserInfo.GetSettingString("upsvipmonths").ToString() || "" == UserInfo.GetSettingString("upsvipmonths").ToString() || UserInfo.GetSettingString("upsvipmonths").ToString() == null)
+            if ("0" == UserInfo.GetSettingString("upsvipmonths") || "" == UserInfo.GetSettingString("upsvipmonths") || UserInfo.GetSettingString("upsvipmonths") == null)
             {
                 this.upSvipScroll.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
                 return;
@@ -107,12 +104,12 @@ namespace ralrinia.UserComponent
             else
             {
                 UpSvipPriceList.Clear();
-                int maxMonth = int.Parse(UserInfo.GetSettingString("upsvipmonths").ToString());
+                int maxMonth = int.Parse(UserInfo.GetSettingString("upsvipmonths"));
                 for (int i = 1; i <= maxMonth; i++)
                 {
                     try
                     {
-                        string itemtext = i.ToString() + "个月 ￥" + (int.Parse(SVipInfoModels.Last().promotionPrice.ToString().Split('.')[0]) * i).ToString();
+                        string itemtext = i.ToString() + "个月 ￥" + (int.Parse(SVipInfoModels.Last().promotionPrice.Split('.')[0]) * i).ToString();
                         UpSvipPriceList.Add(itemtext);
                     }
                     catch (Exception ex)
@@ -149,7 +146,7 @@ namespace ralrinia.UserComponent
             {
                 if (UserInfo.GetSettingString("vipStatus").Equals("1"))
                 {
-                    if (int.Parse(UserInfo.GetSettingString("vipendtime").ToString().Substring(0, 4)) - DateTime.Now.Year > 30)
+                    if (int.Parse(UserInfo.GetSettingString("vipendtime").Substring(0, 4)) - DateTime.Now.Year > 30)
                     {
                         this.vipTime.Text = "会员到期时间：终身会员";
                     }
@@ -186,8 +183,7 @@ namespace ralrinia.UserComponent
                 if ("0" == res1["status"].ToString())
                 {
                     DateTime endtime = Convert.ToDateTime(res1["coupo"][0]["endtime"].ToString());
-                    DateTime nowtime = DateTime.Now;
-                    if (endtime > nowtime)
+                    if (endtime > DateTime.Now)
                     {
                         ExistCoupon = "1";
                         CouponPrice = res1["coupo"][0]["price"].ToString().Split('.')[0];
@@ -199,12 +195,9 @@ namespace ralrinia.UserComponent
                         {
                             DateTime now = DateTime.Now;
                             TimeSpan remaining = now.Date.AddDays(1) - now;
-                            string hours = remaining.Hours.ToString("00");
-                            string minutes = remaining.Minutes.ToString("00");
-                            string seconds = remaining.Seconds.ToString("00");
-                            this.hour.Text = hours;
-                            this.minute.Text = minutes;
-                            this.second.Text = seconds;
+                            this.hour.Text = remaining.Hours.ToString("00");
+                            this.minute.Text = remaining.Minutes.ToString("00");
+                            this.second.Text = remaining.Seconds.ToString("00");
                         };
                         _timer.Start();
                         return;
@@ -324,8 +317,7 @@ namespace ralrinia.UserComponent
                         JObject res1 = await RequestApi.aliPayQRcode(param);
                         if (res1["code"].ToString().Equals("10000"))
                         {
-                            string text = res1["qr_code"].ToString();
-                            ToPay(text);
+                            ToPay(res1["qr_code"].ToString());
                             return;
                         }
                         else
@@ -337,11 +329,9 @@ namespace ralrinia.UserComponent
                     else
                     {
                         JObject res2 = await RequestApi.getWXPayBarcode(param);
-                        var status = res2["status"].ToString();
                         if (res2["status"].ToString().Equals("0"))
                         {
-                            string url = res2["code_url"].ToString();
-                            ToPay(url);
+                            ToPay(res2["code_url"].ToString());
                             return;
                         }
                         else
@@ -394,7 +384,7 @@ namespace ralrinia.UserComponent
                 }
                 else
                 {
-                    textDesc.Content = "开通普通会员：" + "￥" + info.promotionPrice.ToString() + "/" + info.title;
+                    textDesc.Content = "开通普通会员：" + "￥" + info.promotionPrice + "/" + info.title;
                 }
             }
             else if (info.productType == "3")
@@ -405,12 +395,12 @@ namespace ralrinia.UserComponent
                 }
                 else
                 {
-                    textDesc.Content = "开通超级会员：" + "￥" + info.promotionPrice.ToString() + "/" + info.title;
+                    textDesc.Content = "开通超级会员：" + "￥" + info.promotionPrice + "/" + info.title;
                 }
             }
             else
             {
-                textDesc.Content = "购买字符包：" + "￥" + info.promotionPrice.ToString();
+                textDesc.Content = "购买字符包：" + "￥" + info.promotionPrice;
             }
         }
 
@@ -516,7 +506,7 @@ namespace ralrinia.UserComponent
                 string monthStr = this.upSvip.SelectedItem.ToString();
                 int price = int.Parse(SVipInfoModels.Last().price.Split('.')[0].Split(new char[] { '价' })[1]);
                 int promotionPrice = int.Parse(SVipInfoModels.Last().promotionPrice.Split(new char[] { '.' })[0]);
-                int month = int.Parse(monthStr.Split(new char[] { '个' })[0].ToString());
+                int month = int.Parse(monthStr.Split(new char[] { '个' })[0]);
                 info = new VipInfoModel(6, SVipInfoModels.Last().title, SVipInfoModels.Last().productId, (price * month).ToString(), (promotionPrice * month).ToString(), month.ToString(), SVipInfoModels.Last().textsize, SVipInfoModels.Last().productType, false);
             }
 
@@ -609,7 +599,7 @@ namespace ralrinia.UserComponent
             string monthStr = this.upSvip.SelectedItem.ToString();
             int price = int.Parse(SVipInfoModels.Last().price.Split('.')[0].Split(new char[] { '价' })[1]);
             int promotionPrice = int.Parse(SVipInfoModels.Last().promotionPrice.Split(new char[] { '.' })[0]);
-            int month = int.Parse(monthStr.Split(new char[] { '个' })[0].ToString());
+            int month = int.Parse(monthStr.Split(new char[] { '个' })[0]);
             info = new VipInfoModel(6, SVipInfoModels.Last().title, SVipInfoModels.Last().productId, (price * month).ToString(), (promotionPrice * month).ToString(), month.ToString(), SVipInfoModels.Last().textsize, SVipInfoModels.Last().productType, false);
 
             createRQCodeBtn();
